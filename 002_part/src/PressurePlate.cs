@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using TFG.Data.PersistantData;
+using BRIBEVEL.Data.PersistantData;
 
 [RequireComponent(typeof(FMOD_StudioEventEmitter))]
 public class PressurePlate : MonoBehaviour {
