@@ -46,10 +46,14 @@ public class Arm : MonoBehaviour {
         wasHeld = held;
     }
 
+    // Aiming up or down (the "Vertical" axis, which PlayerController animates over the cursor's aim) throws
+    // straight up or down, to full reach.
     private void Throw() {
         Vector3 to = cursor.aimPoint - transform.position;
         to.z = 0;
-        Boomerang.Throw(transform.position + boomerangDir * Mathf.Min(to.magnitude, cursor.maxVectorDistance));
+        float v = controls.verticalPosition;
+        Vector3 dir = v != 0 ? Vector3.up * Mathf.Sign(v) : boomerangDir;
+        Boomerang.Throw(transform.position + dir * (v != 0 ? cursor.maxVectorDistance : Mathf.Min(to.magnitude, cursor.maxVectorDistance)));
     }
 
     public void ReturnBoomerang() {

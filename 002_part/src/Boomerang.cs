@@ -78,6 +78,9 @@ public class Boomerang : MonoBehaviour {
         if (pullable && pullable.enabled) {
             pullable.AttachBoomerang(this);
             pullable.PullOff();
+        }
+        // Creatures (their CharacterController) are no surface to stick in, and may be destroyed with it.
+        if (pullable || hit.collider is CharacterController) {
             Return();
             return;
         }

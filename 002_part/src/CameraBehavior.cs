@@ -60,7 +60,7 @@ public class CameraBehavior : MonoBehaviour
 	private void OnRemoveAttentionPoint(Notification not)
 	{
 		base.StopCoroutine("SetSecondaryWeight");
-		base.StartCoroutine("SetSecondaryWeight", 0);
+		base.StartCoroutine("SetSecondaryWeight", 0f);
 	}
 	/// <summary>
 	/// Each frame smooth-steps from the current weight rather than the first one, so the approach

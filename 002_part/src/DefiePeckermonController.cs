@@ -64,7 +64,7 @@ public class DefiePeckermonController : EnemyControllerBase
 			kinController.horizontalSpeed = kinController.verticalSpeed = 0;
 			
 			stateFunc = ThrowState;
-			yield return null;
+			yield break;
 		}
 		
 		nextWaypont = (effectivePath[current] - (transform.position + controller.center)).normalized;

@@ -93,6 +93,7 @@ public class MovingPlatform : MonoBehaviour {
 					transform.position = new Vector3(x, y, z);
 					yield return null;
 				} while ((Vector3.Distance(transform.position, destination) > 0.1f));
+				lastPosition = transform.position;
 			}
 			index += way;
 			yield return null;

@@ -5,8 +5,8 @@ using UnityEngine;
 public static class PlayerPrefab
 {
     // Root "Slinki" (tag Player, facing +x): CharacterController 2 high, KinematicController, HealthSystem (3 hp,
-    // flashing the Body renderer), Animator, PlayerController, Controls; children Body, HitBox (trigger),
-    // Ledge (ledge detector) and Arm (0.5 up) holding the Boomerang.
+    // flashing the Body renderer), Animator, PlayerController, Controls; children Body, HitBox (trigger), Ledge
+    // (ledge detector) and Arm (0.5 up) holding the Boomerang.
     public static GameObject Make()
     {
         var root = EngineHost.NewPrefab("Slinki");
@@ -18,7 +18,9 @@ public static class PlayerPrefab
         var hitBox = Child(root, "HitBox", Vector3.zero);
         var ledge = Child(root, "Ledge", new Vector3(0, -0.9f, 0.6f));
         body.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
-        hitBox.AddComponent<BoxCollider>().isTrigger = true;
+        // Inside the body, so walls the body touches don't reach it (HitBox logs any non-DamageBox it meets).
+        var hit = hitBox.AddComponent<BoxCollider>();
+        hit.isTrigger = true; hit.size = new Vector3(0.8f, 1.6f, 0.8f);
         hitBox.AddComponent<HitBox>();
         boomerang.AddComponent<Boomerang>();
         arm.AddComponent<Arm>();

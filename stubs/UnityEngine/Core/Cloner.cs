@@ -59,6 +59,26 @@ namespace UnityEngine
                     if (Serialized(f)) f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
+        // As the inspector does for a new component: serialized strings, lists, arrays and [Serializable] classes are never null.
+        public static void FillSerialized(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var t = target.GetType(); t != null && !engineBases.Contains(t) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(Flags))
+                {
+                    var ft = f.FieldType;
+                    if (!Serialized(f) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(ft) || ft.IsValueType) continue;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.Assembly != typeof(Object).Assembly)
+                    {
+                        var value = Activator.CreateInstance(ft, true);
+                        if (!ft.IsGenericType) FillSerialized(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
+        }
+
         // The engine's own components keep all their state; the game's keep what Unity serializes.
         static bool Serialized(FieldInfo f) =>
             f.DeclaringType.Assembly == typeof(Object).Assembly ||

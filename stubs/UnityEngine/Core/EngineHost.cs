@@ -211,14 +211,24 @@ namespace UnityEngine
 
         static void Advance(Coroutine c)
         {
-            try
+            do
             {
-                if (!c.routine.MoveNext()) { c.done = true; return; }
-            }
-            catch (Exception e) { Debug.LogException(e); c.done = true; return; }
-            c.waitingFor = c.routine.Current;
+                try
+                {
+                    if (!c.routine.MoveNext()) { Finish(c); return; }
+                }
+                catch (Exception e) { Debug.LogException(e); Finish(c); return; }
+                c.waitingFor = c.routine.Current;
+            } while (c.waitingFor is Coroutine inner && inner.done);
             c.resumeFrame = Time.frameCount + 1;
             if (c.waitingFor is WaitForSeconds w) c.resumeTime = Time.time + w.seconds;
+        }
+
+        // A coroutine waiting on this one resumes in the same frame.
+        static void Finish(Coroutine c)
+        {
+            c.done = true;
+            foreach (var parent in Coroutines.Where(p => !p.done && p.waitingFor == c).ToList()) Advance(parent);
         }
 
         static void RunCoroutines(bool endOfFrame)

@@ -47,6 +47,7 @@ namespace UnityEngine
                 foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(c);
             c.gameObject = this;
             components.Add(c);
             c.OnAdded();
