@@ -171,6 +171,7 @@ public class ActivationTests : GameTest
         body.AddComponent<MeshRenderer>(); body.AddComponent<Despawner>();
         var spawner = On<Spawner>(); spawner.transform.position = new Vector3(0, 3, 0);
         spawner.spawnObject = enemy.AddComponent<EnemyControllerBase>();
+        enemy.GetComponent<KinematicController>().enabled = false;
         EnemyControllerBase[] Enemies() { EngineHost.Step(); return Object.FindObjectsOfType<EnemyControllerBase>(); }
         spawner.Activate(null); spawner.Activate(null);
         Assert.Equal(new Vector3(0, 0.5f, 0), Assert.Single(Enemies()).transform.position);

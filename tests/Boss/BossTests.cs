@@ -115,7 +115,6 @@ public class BossTests : GameTest
         Assert.Equal(Color.blue, light.color);
         spawner.Activate(null);
         Assert.True(Object.FindObjectOfType<OwlController>());
-        Assert.Empty(Debug.Errors);
     }
 
     [Fact]
@@ -137,7 +136,6 @@ public class BossTests : GameTest
         Assert.False(owl);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(Color.gray, light.color);
-        Assert.Empty(Debug.Errors);
     }
 
     [Fact]
@@ -174,6 +172,5 @@ public class BossTests : GameTest
         Assert.False(fx.isPlaying);
         EngineHost.Run(1.5f);
         Assert.False(beam.activeSelf);
-        Assert.Empty(Debug.Errors);
     }
 }

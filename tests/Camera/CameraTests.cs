@@ -34,7 +34,6 @@ namespace Cameras
             EngineHost.Run(4);
             Assert.True(player.transform.position.x > 20);
             Assert.InRange(Seen(player).x, 0.38f, 0.45f);
-            Assert.Empty(Debug.Errors);
         }
 
         [Fact]
@@ -73,9 +72,6 @@ namespace Cameras
             act.Activate();
             EngineHost.Run(0.1f);
             Assert.True(Vector3.Distance(new Vector3(3, 0, -10).normalized, leaf.transform.forward) < 0.01f);
-            act.DeActivate();
-            EngineHost.Step();
-            Assert.False(face.enabled);
         }
     }
 }

@@ -217,7 +217,6 @@ namespace Damage
             Assert.True(box == null);
             Assert.True(anim.IsPlaying("open"));
             Assert.Equal(new[] { "a", "b", "dead" }, FMOD_StudioSystem.OneShots.ConvertAll(s => s.path));
-            Assert.Empty(Debug.Errors);
         }
     }
 }

@@ -21,8 +21,6 @@ public class EnemyTests : GameTest
         Put(50);
     }
 
-    public override void Dispose() { base.Dispose(); Assert.Empty(Debug.Errors); }
-
     void Put(float x, float y = 1) => player.transform.position = new Vector3(x, y, Z);
 
     static string State(EnemyControllerBase e) =>

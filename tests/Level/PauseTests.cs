@@ -7,14 +7,6 @@ namespace Level
     // Job 15: the game stops while paused; a level change from the pause menu runs.
     public class PauseTests : GameTest
     {
-        static void Press(string button)
-        {
-            Input.SetButton(button, true);
-            EngineHost.Step();
-            Input.SetButton(button, false);
-            EngineHost.Step();
-        }
-
         [Fact]
         public void MenuButtonStopsTheGameUntilPressedAgain()
         {

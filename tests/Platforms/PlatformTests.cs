@@ -58,9 +58,9 @@ public class PlatformTests : GameTest
         mp.reverseAtEnd = mp.restartAfterDeath = false;
         var sound = mp.gameObject.AddComponent<PlaySoundEvent>().sound = mp.gameObject.AddComponent<FMOD_StudioEventEmitter>();
         EngineHost.Step(); Assert.Equal(PLAYBACK_STATE.PLAYING, sound.getPlaybackState());
-        Run(3); Near(2, 0, mp); Assert.Equal(Vector3.zero, mp.speed);
         mp.enabled = false; Assert.Equal(PLAYBACK_STATE.STOPPED, sound.getPlaybackState());
         mp.enabled = true; Assert.Equal(PLAYBACK_STATE.PLAYING, sound.getPlaybackState());
+        Run(3); Near(2, 0, mp); Assert.Equal(Vector3.zero, mp.speed);
         Die();
         Run(2); Assert.Equal(Vector3.zero, mp.transform.position);
     }

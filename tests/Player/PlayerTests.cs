@@ -9,22 +9,7 @@ namespace Player
     {
         static readonly float Z = KinematicController.zPlane;
 
-        public override void Dispose()
-        {
-            var errors = string.Join("\n", Debug.Errors);
-            base.Dispose();
-            Assert.True(errors == "", errors);
-        }
-
         GameObject Floor() => PlayerPrefab.Box(new Vector3(0, -0.5f, 0), new Vector3(100, 1, 0));
-
-        static void Press(string button)
-        {
-            Input.SetButton(button, true);
-            EngineHost.Step();
-            Input.SetButton(button, false);
-            EngineHost.Step();
-        }
 
         [Fact]
         public void RunsTurnsAndJumpsHigherWhileJumpIsHeld()

@@ -20,7 +20,6 @@ public class ScreenTests : GameTest
         var s = On<dfSprite>("Loading"); s.IsVisible = false; Add<LoadScreen>(s); more?.Invoke();
     });
     static void Load(string name) { Application.LoadLevel(name); Step(); Step(); }
-    static void Press(string button) { Input.SetButton(button, true); Step(); Input.SetButton(button, false); }
     static void Key(KeyCode k) { Input.SetKey(k, true); Step(); Input.SetKey(k, false); }
     static dfTweenGroup Group(string name, float length)
     {
@@ -180,7 +179,7 @@ public class ScreenTests : GameTest
         Camera cam = null; Canvas canvas = null; CursorIcon icon = null;
         Build(() =>
         {
-            cam = On<Camera>("Main Camera"); cam.tag = "MainCamera"; Add<CameraBehavior>(cam);
+            cam = On<Camera>("Main Camera"); cam.tag = "MainCamera"; Add<CameraBehavior>(cam).enabled = false;
             canvas = On<Canvas>("Canvas");
             icon = Add<CursorIcon>(On<Image>("Cursor")); icon.transform.parent = canvas.transform;
             icon.defaultCursor = new Sprite();

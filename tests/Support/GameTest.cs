@@ -16,8 +16,20 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
 
-    public virtual void Dispose()
+    // A test also fails when the game logged an error, as Unity logs the exceptions it catches.
+    public void Dispose()
     {
+        var errors = string.Join("\n", Debug.Errors);
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+        Assert.True(errors == "", errors);
+    }
+
+    // A button pressed for one frame, then released.
+    protected static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        EngineHost.Step();
+        Input.SetButton(button, false);
+        EngineHost.Step();
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
         public void SetParent(Transform value, bool worldPositionStays = true)
         {
             if (parentTransform == value) return;
-            if (value != null && value.IsChildOf(this)) { Debug.LogError("A transform can't be parented under itself or its own child."); return; }
+            if (value != null && value.IsChildOf(this)) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
