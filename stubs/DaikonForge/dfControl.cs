@@ -1,5 +1,4 @@
-// Stand-in for Daikon Forge's dfControl: a GUI control's values, and the mouse/key events the host gives it, signalled to its GameObject.
-using System;
+// Stand-in for Daikon Forge's dfControl: a GUI control's values, and the mouse events the host gives it, signalled to its GameObject.
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
@@ -19,12 +18,10 @@ public abstract class dfControl : MonoBehaviour
     public bool IsEnabled { get => isEnabled && (!Parent || Parent.IsEnabled); set => isEnabled = value; }
     public void Show() => IsVisible = true;
     public void Hide() => IsVisible = false;
-    public void Enable() => IsEnabled = true;
     public void Disable() => IsEnabled = false;
     [field: SerializeField] public Color Color { get; set; } = Color.white;
     public float Opacity { get => opacity; set => opacity = Mathf.Clamp01(value); }
     [field: SerializeField] public Vector2 Size { get; set; }
-    public float Width { get => Size.x; set => Size = new Vector2(value, Size.y); }
     public float Height { get => Size.y; set => Size = new Vector2(Size.x, value); }
     [field: SerializeField] public Vector3 RelativePosition { get; set; }
     [field: SerializeField] public int ZOrder { get; set; }
@@ -51,7 +48,6 @@ public abstract class dfControl : MonoBehaviour
         Signal("OnClick", this, args);
     }
     protected internal virtual void OnMouseDown(dfMouseEventArgs args) => Signal("OnMouseDown", this, args);
-    protected internal virtual void OnMouseUp(dfMouseEventArgs args) => Signal("OnMouseUp", this, args);
     protected internal virtual void OnMouseMove(dfMouseEventArgs args) => Signal("OnMouseMove", this, args);
     protected internal virtual void OnMouseEnter(dfMouseEventArgs args) { isMouseHovering = true; Signal("OnMouseEnter", this, args); }
     protected internal virtual void OnMouseLeave(dfMouseEventArgs args) { isMouseHovering = false; Signal("OnMouseLeave", this, args); }
@@ -98,8 +94,6 @@ public abstract class dfControl : MonoBehaviour
         return new dfMouseEventArgs(this, buttons, clicks, GetManager().RenderCamera.ScreenPointToRay(p), p, 0);
     }
     public void HostClick() { if (Interactive) OnClick(HostArgs(dfMouseButtons.Left, 1)); }
-    public void HostMouseDown() { if (Interactive) OnMouseDown(HostArgs(dfMouseButtons.Left, 0)); }
-    public void HostMouseUp() { if (Interactive) OnMouseUp(HostArgs(dfMouseButtons.Left, 0)); }
     public void HostMouseMove(Vector2 delta)
     {
         if (!Interactive) return;
@@ -112,5 +106,4 @@ public abstract class dfControl : MonoBehaviour
         if (over && !isMouseHovering && Interactive) OnMouseEnter(HostArgs(dfMouseButtons.None, 0));
         else if (!over && isMouseHovering) OnMouseLeave(HostArgs(dfMouseButtons.None, 0));
     }
-    public void HostKeyPress(KeyCode key) { if (Interactive) OnKeyPress(new dfKeyEventArgs(this, key)); }
 }

@@ -1,16 +1,7 @@
 // Stand-ins for Daikon Forge's concrete controls: buttons, labels, sprites and panels keeping their values.
 using UnityEngine;
 
-public class dfButton : dfControl
-{
-    // The space key activates a focused button as a click does.
-    protected internal override void OnKeyPress(dfKeyEventArgs args)
-    {
-        base.OnKeyPress(args);
-        if (args.KeyCode == KeyCode.Space)
-            OnClick(new dfMouseEventArgs(this, dfMouseButtons.None, 1, default, Input.mousePosition, 0));
-    }
-}
+public class dfButton : dfControl { }
 
 public class dfLabel : dfControl
 {
@@ -39,7 +30,6 @@ public class dfAtlas : MonoBehaviour
     [System.Serializable]
     public class ItemInfo
     {
-        public string name;
         public Vector2 sizeInPixels;
     }
 }

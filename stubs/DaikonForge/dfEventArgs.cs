@@ -18,12 +18,7 @@ public class dfMouseEventArgs
     public Vector2 MoveDelta { get; set; }
 }
 
-public class dfKeyEventArgs
-{
-    public dfKeyEventArgs(dfControl source, KeyCode key) { Source = source; KeyCode = key; }
-    public dfControl Source { get; }
-    public KeyCode KeyCode { get; }
-}
+public class dfKeyEventArgs { }
 
 public class dfTouchEventArgs { }
 public class dfFocusEventArgs { }

@@ -10,7 +10,7 @@ namespace FMOD
 namespace FMOD.Studio
 {
     public enum STOP_MODE { ALLOWFADEOUT, IMMEDIATE }
-    public enum PLAYBACK_STATE { PLAYING, SUSTAINING, STOPPED, STARTING, STOPPING }
+    public enum PLAYBACK_STATE { PLAYING, SUSTAINING, STOPPED }
 
     public class EventInstance
     {
@@ -31,9 +31,7 @@ namespace FMOD.Studio
         public RESULT getPlaybackState(out PLAYBACK_STATE state) { state = this.state; return Result; }
         public RESULT getPitch(out float pitch) { pitch = this.pitch; return Result; }
         public RESULT setPitch(float pitch) => Set(() => this.pitch = pitch);
-        public RESULT getVolume(out float volume) { volume = this.volume; return Result; }
         public RESULT setVolume(float volume) => Set(() => this.volume = volume);
-        public RESULT getPaused(out bool paused) { paused = this.paused; return Result; }
         public RESULT setPaused(bool paused) => Set(() => this.paused = paused);
         public RESULT getParameterCount(out int count) { count = names.Count; return Result; }
 
@@ -69,7 +67,6 @@ namespace FMOD.Studio
         readonly EventInstance evt;
         readonly string name;
         internal ParameterInstance(EventInstance evt, string name) { this.evt = evt; this.name = name; }
-        public bool isValid() => evt.isValid();
         public RESULT setValue(float value) => evt.SetParameter(name, value);
         public RESULT getValue(out float value) => evt.GetParameter(name, out value);
     }

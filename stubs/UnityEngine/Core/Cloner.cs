@@ -32,7 +32,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name) { tag = source.tag, layer = source.layer, keepOnLoad = false };
+            var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
             if (!source.activeSelf) go.SetActive(false);
             map[source] = go;
             map[source.transform] = go.transform;

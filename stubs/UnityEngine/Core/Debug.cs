@@ -15,7 +15,6 @@ namespace UnityEngine
             if (!Quiet) Console.WriteLine(kind + message);
         }
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message)
@@ -25,9 +24,6 @@ namespace UnityEngine
         }
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => LogError(e);
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
     }
 }

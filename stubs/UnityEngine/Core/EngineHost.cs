@@ -190,7 +190,7 @@ namespace UnityEngine
         {
             var name = PendingLevel;
             PendingLevel = null;
-            foreach (var go in Objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(go);
+            foreach (var go in Objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             Application.loadedLevelName = name;
             Time.timeSinceLevelLoad = 0f; levelClock = 0;
             Build(scenes[name]);

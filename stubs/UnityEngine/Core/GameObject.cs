@@ -10,7 +10,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool isAsset, keepOnLoad;
+        internal bool isAsset;
         bool selfActive = true;
 
         public GameObject() : this("New Game Object") { }
@@ -25,10 +25,8 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && !isAsset && (transform.parent == null ? !destroyed : transform.parent.gameObject.activeInHierarchy);
 
@@ -44,8 +42,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Cloner.FillSerialized(c);
             c.gameObject = this;
@@ -57,9 +54,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => GetComponent(typeof(T)) is T t ? t : default;
         public Component GetComponent(Type type) => components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => c).OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(c => c && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
@@ -82,7 +77,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             Messages.Send(new[] { this }, methodName, value, options);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             var chain = new List<GameObject>();
@@ -106,17 +100,11 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineHost.Objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
-        public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
-        public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Animation animation => GetComponent<Animation>();
         public Light light => GetComponent<Light>();
-        public Camera camera => GetComponent<Camera>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-        public GUITexture guiTexture => GetComponent<GUITexture>();
     }
 }

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Input: the host sets named axes, buttons, keys and the mouse; Down/Up last one frame.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, F12 = 293 }
+    public enum KeyCode { Escape = 27, Space = 32, F12 = 293 }
 
     public static class Input
     {
@@ -31,17 +30,10 @@ namespace UnityEngine
 
         static bool Held(object control) => held.TryGetValue(control, out var h) && h;
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => System.Math.Sign(GetAxis(axisName));
         public static bool GetButton(string buttonName) => Held(buttonName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
-        public static bool GetButtonUp(string buttonName) => up.Contains(buttonName);
-        public static bool GetKey(KeyCode key) => Held(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => Held(button);
-        public static bool GetMouseButtonDown(int button) => down.Contains(button);
-        public static bool GetMouseButtonUp(int button) => up.Contains(button);
-        public static bool anyKey => held.Values.Any(h => h);
-        public static bool anyKeyDown => down.Count > 0;
     }
 }

@@ -14,11 +14,5 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
         public static int NameToLayer(string layerName) => layers.TryGetValue(layerName, out var i) ? i : -1;
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var n in layerNames) if (NameToLayer(n) >= 0) mask |= 1 << NameToLayer(n);
-            return mask;
-        }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return routine == null ? null : EngineHost.StartCoroutine(this, routine, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
         public void StopCoroutine(string methodName) => Stop(c => c.methodName == methodName);
@@ -50,7 +48,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => EngineHost.Invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => EngineHost.Invokes.RemoveAll(i => i.owner == this && i.methodName == methodName);
-        public bool IsInvoking() => EngineHost.Invokes.Any(i => i.owner == this);
         public bool IsInvoking(string methodName) => EngineHost.Invokes.Any(i => i.owner == this && i.methodName == methodName);
 
         public static void print(object message) => Debug.Log(message);

@@ -28,11 +28,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) => EngineHost.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go) go.transform.root.gameObject.keepOnLoad = true;
-        }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
@@ -53,6 +48,4 @@ namespace UnityEngine
             return found.ToArray();
         }
     }
-
-    public enum HideFlags { None = 0 }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => null;
         public static Object Load(string path, System.Type systemTypeInstance) => null;
         public static T Load<T>(string path) where T : Object => null;
     }

@@ -40,7 +40,6 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public bool IsChildOf(Transform other) => this == other || (parentTransform != null && parentTransform.IsChildOf(other));
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
         public Transform Find(string path)
         {
             var t = this;
@@ -75,28 +74,19 @@ namespace UnityEngine
             var local = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentTransform == null ? local : parentTransform.TransformPoint(local);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var local = (parentTransform == null ? p : parentTransform.InverseTransformPoint(p)) - localPosition;
             local = Quaternion.Inverse(localRotation) * local;
             return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 translation, Transform relativeTo) =>
-            position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
         public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(eulerAngles);
             if (relativeTo == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
         {
             if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
@@ -109,8 +99,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             var dir = worldPosition - position;

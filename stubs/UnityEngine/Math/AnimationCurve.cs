@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     [Serializable]
     public struct Keyframe
@@ -28,34 +28,11 @@ namespace UnityEngine
             get => (Keyframe[])k.Clone();
             set { k = (Keyframe[])(value ?? new Keyframe[0]).Clone(); Array.Sort(k, (a, b) => a.time.CompareTo(b.time)); }
         }
-        public int length => k.Length;
 
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
         {
             float s = t1 == t0 ? 0f : (v1 - v0) / (t1 - t0);
             return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
-            new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
-        // Returns the new key's index, or -1 if a key already sits at that time.
-        public int AddKey(Keyframe key)
-        {
-            if (Array.Exists(k, e => e.time == key.time)) return -1;
-            var list = new System.Collections.Generic.List<Keyframe>(k) { key };
-            keys = list.ToArray();
-            return Array.FindIndex(k, e => e.time == key.time);
-        }
-
-        // The new key gets a smooth tangent: the slope between its neighbours.
-        public int AddKey(float time, float value)
-        {
-            int i = AddKey(new Keyframe(time, value));
-            if (i < 0 || k.Length < 2) return i;
-            Keyframe p = k[Math.Max(i - 1, 0)], n = k[Math.Min(i + 1, k.Length - 1)];
-            k[i].inTangent = k[i].outTangent = (n.value - p.value) / (n.time - p.time);
-            return i;
         }
 
         public float Evaluate(float t)

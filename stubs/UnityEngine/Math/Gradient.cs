@@ -23,18 +23,6 @@ namespace UnityEngine
         GradientColorKey[] ck = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         GradientAlphaKey[] ak = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-        public GradientColorKey[] colorKeys
-        {
-            get => (GradientColorKey[])ck.Clone();
-            set { ck = (GradientColorKey[])value.Clone(); Array.Sort(ck, (a, b) => a.time.CompareTo(b.time)); }
-        }
-        public GradientAlphaKey[] alphaKeys
-        {
-            get => (GradientAlphaKey[])ak.Clone();
-            set { ak = (GradientAlphaKey[])value.Clone(); Array.Sort(ak, (a, b) => a.time.CompareTo(b.time)); }
-        }
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { this.colorKeys = colorKeys; this.alphaKeys = alphaKeys; }
-
         public Color Evaluate(float t)
         {
             Color c = Color.white;

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float height = 2f, radius = 0.5f, slopeLimit = 45f;
         public CollisionFlags collisionFlags { get; private set; }
         public bool isGrounded => (collisionFlags & CollisionFlags.Below) != 0;
-        public Vector3 velocity { get; private set; }
 
         internal override Bounds WorldBounds()
         {
@@ -29,14 +28,13 @@ namespace UnityEngine
             var hits = new List<Physics.Contact>();
             Vector3 moved = Physics.Sweep(transform, bounds, motion, hits);
             transform.position += moved;
-            velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
             foreach (var h in hits)
                 collisionFlags |= h.normal.y > 0f ? CollisionFlags.Below : h.normal.y < 0f ? CollisionFlags.Above : CollisionFlags.Sides;
             foreach (var h in hits)
             {
                 if (!this || !h.collider) break;
                 gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit {
-                    controller = this, collider = h.collider, point = h.point, normal = h.normal, moveDirection = motion.normalized
+                    collider = h.collider, normal = h.normal, moveDirection = motion.normalized
                 }, SendMessageOptions.DontRequireReceiver);
             }
             return collisionFlags;
@@ -45,10 +43,8 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        public CharacterController controller;
         public Collider collider;
-        public Vector3 point, normal, moveDirection;
+        public Vector3 normal, moveDirection;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 }

@@ -6,10 +6,8 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point, normal;
-        public float distance;
         public Collider collider;
         public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
@@ -23,7 +21,7 @@ namespace UnityEngine
 
         static Physics() => EngineHost.Resetting += () => { pairs.Clear(); gravity = new Vector3(0f, -9.81f, 0f); };
 
-        internal struct Contact { public Collider collider; public Vector3 point, normal; }
+        internal struct Contact { public Collider collider; public Vector3 normal; }
 
         // Raycasts skip triggers and colliders the origin is inside (as Unity documents); the nearest hit wins.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultLayers)
@@ -51,7 +49,7 @@ namespace UnityEngine
                 if (miss || axis < 0 || near > far || near < 0f || near > maxDistance) continue;
                 var n = Vector3.zero;
                 n[axis] = -Mathf.Sign(d[axis]);
-                hitInfo = new RaycastHit { point = origin + d * near, normal = n, distance = near, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * near, normal = n, collider = c };
                 maxDistance = near;
                 found = true;
             }
@@ -91,12 +89,9 @@ namespace UnityEngine
                 }
                 lo[a] += sgn * best; hi[a] += sgn * best; done[a] += sgn * best;
                 if (hit < 0) continue;
-                var s = solids[hit];
-                Vector3 p = (lo + hi) * 0.5f, n = Vector3.zero;
-                for (int k = 0; k < 3; k++) p[k] = Mathf.Clamp(p[k], s.lo[k], s.hi[k]);
-                p[a] = sgn > 0f ? hi[a] : lo[a];
+                var n = Vector3.zero;
                 n[a] = -sgn;
-                hits.Add(new Contact { collider = s.c, point = p, normal = n });
+                hits.Add(new Contact { collider = solids[hit].c, normal = n });
             }
             return done;
         }

@@ -16,7 +16,6 @@ namespace UnityEngine
             states = states.ConvertAll(s => new AnimationState(s.clip, s.name) { wrapMode = s.wrapMode, speed = s.speed, weight = s.weight });
 
         public AnimationState this[string name] => states.Find(s => s.name == name);
-        public bool isPlaying => states.Exists(s => s.enabled);
         public bool IsPlaying(string name) => this[name]?.enabled == true;
         public AnimationClip GetClip(string name) => this[name]?.clip;
 
@@ -44,9 +43,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
-        public void Stop() { foreach (var s in states) s.Stop(); }
-        public void Stop(string name) => this[name]?.Stop();
     }
 
     public class AnimationState
@@ -68,7 +64,6 @@ namespace UnityEngine
 
         public float time { get => Raw; set { timeAt = value; startedAt = Time.time; } }
         public float speed { get => rate; set { time = Raw; rate = value; } }
-        public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
         public bool enabled { get => on && !Ended; set { time = Raw; on = value; } }
 
         internal void Start() { on = true; time = 0f; }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Animator: parameters by name or hash and the state Play/CrossFade last set; no clip plays
-// (the host sends animation events by name). Triggers stay set until reset.
+// Stand-in for UnityEngine's Animator: parameters by name or hash and the state Play last set; no clip plays
+// (the host sends animation events by name). Triggers stay set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,31 +10,22 @@ namespace UnityEngine
         readonly Dictionary<int, int> ints = new Dictionary<int, int>();
         readonly Dictionary<int, bool> bools = new Dictionary<int, bool>(); // bools and triggers
         readonly Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
-        public float speed = 1f;
 
         public static int StringToHash(string name) => Shader.PropertyToID(name);
 
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public float GetFloat(int id) => floats.TryGetValue(id, out var v) ? v : 0f;
         public void SetFloat(string name, float value) => floats[StringToHash(name)] = value;
-        public void SetFloat(int id, float value) => floats[id] = value;
         public int GetInteger(string name) => GetInteger(StringToHash(name));
         public int GetInteger(int id) => ints.TryGetValue(id, out var v) ? v : 0;
         public void SetInteger(string name, int value) => ints[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => ints[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => bools.TryGetValue(id, out var v) && v;
         public void SetBool(string name, bool value) => bools[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => bools[id] = value;
         public void SetTrigger(string name) => SetBool(name, true);
-        public void SetTrigger(int id) => SetBool(id, true);
-        public void ResetTrigger(string name) => SetBool(name, false);
-        public void ResetTrigger(int id) => SetBool(id, false);
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
             states[Mathf.Max(layer, 0)] = new AnimatorStateInfo(StringToHash(stateName), float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime);
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
-            Play(stateName, layer, normalizedTime);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => states.TryGetValue(layerIndex, out var s) ? s : default;
     }
 

@@ -9,8 +9,7 @@ namespace UnityEngine
         internal static readonly List<Camera> all = new List<Camera>();
         static Camera() => EngineHost.Resetting += all.Clear;
 
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
         public int cullingMask = -1;
         float? fixedAspect;
 

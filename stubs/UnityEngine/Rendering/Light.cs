@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
+        public float intensity = 1f;
         public Color color = Color.white;
     }
 }

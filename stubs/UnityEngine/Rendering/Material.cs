@@ -9,7 +9,7 @@ namespace UnityEngine
         Dictionary<int, float> floats = new Dictionary<int, float>();
         Dictionary<int, Color> colors = new Dictionary<int, Color>();
         Dictionary<int, Texture> textures = new Dictionary<int, Texture>();
-        Dictionary<int, Vector2> offsets = new Dictionary<int, Vector2>(), scales = new Dictionary<int, Vector2>();
+        Dictionary<int, Vector2> offsets = new Dictionary<int, Vector2>();
         internal Renderer owner; // the renderer whose `material` made this copy
 
         public Shader shader;
@@ -21,18 +21,16 @@ namespace UnityEngine
             shader = source.shader; name = source.name;
             floats = new Dictionary<int, float>(source.floats); colors = new Dictionary<int, Color>(source.colors);
             textures = new Dictionary<int, Texture>(source.textures);
-            offsets = new Dictionary<int, Vector2>(source.offsets); scales = new Dictionary<int, Vector2>(source.scales);
+            offsets = new Dictionary<int, Vector2>(source.offsets);
         }
 
         public Color color { get => GetColor(ColorId); set => SetColor(ColorId, value); }
         public Texture mainTexture { get => GetTexture(MainTex); set => SetTexture(MainTex, value); }
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => scales.TryGetValue(MainTex, out var s) ? s : Vector2.one; set => scales[MainTex] = value; }
 
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public float GetFloat(int id) => floats.TryGetValue(id, out var v) ? v : 0f;
         public void SetFloat(string name, float value) => floats[Shader.PropertyToID(name)] = value;
-        public void SetFloat(int id, float value) => floats[id] = value;
         public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
         public Color GetColor(int id) => colors.TryGetValue(id, out var v) ? v : default;
         public void SetColor(string name, Color value) => colors[Shader.PropertyToID(name)] = value;
@@ -43,10 +41,6 @@ namespace UnityEngine
         public void SetTexture(int id, Texture value) => textures[id] = value;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(Shader.PropertyToID(name), out var v) ? v : Vector2.zero;
         public void SetTextureOffset(string name, Vector2 offset) => offsets[Shader.PropertyToID(name)] = offset;
-        // No shader source here: a property exists once it has been given a value.
-        public bool HasProperty(string name) => HasProperty(Shader.PropertyToID(name));
-        public bool HasProperty(int id) =>
-            floats.ContainsKey(id) || colors.ContainsKey(id) || textures.ContainsKey(id) || offsets.ContainsKey(id) || scales.ContainsKey(id);
     }
 
     public class Shader : Object
@@ -74,7 +68,6 @@ namespace UnityEngine
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         public void Clear() => floats.Clear();
         public void AddFloat(int id, float value) => floats[id] = value;
-        public float GetFloat(int id) => floats.TryGetValue(id, out var v) ? v : 0f;
     }
 
     public class Texture : Object

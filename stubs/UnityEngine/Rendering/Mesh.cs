@@ -28,7 +28,5 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        // Unlike Unity, `mesh` is not a per-object copy: it is the shared mesh.
-        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
     }
 }

@@ -15,8 +15,8 @@ namespace UnityEngine
             public Color color;
         }
 
-        public bool enableEmission = true, loop = true, playOnAwake = true;
-        public float emissionRate = 10f, startSize = 1f, startSpeed = 5f, startLifetime = 5f, duration = 5f;
+        public bool enableEmission = true, playOnAwake = true;
+        public float startSize = 1f, startSpeed = 5f, startLifetime = 5f;
         public Color startColor = Color.white;
         List<Particle> particles = new List<Particle>();
         float agedTo;
@@ -33,7 +33,6 @@ namespace UnityEngine
         public void Play(bool withChildren = true) => Each(withChildren, p => p.Set(1));
         public void Stop(bool withChildren = true) => Each(withChildren, p => p.Set(0));
         public void Pause(bool withChildren = true) => Each(withChildren, p => p.Set(2));
-        public void Clear(bool withChildren = true) => Each(withChildren, p => p.particles.Clear());
 
         void Set(int s) { Age(); state = s; }
         void Each(bool withChildren, Action<ParticleSystem> act)

@@ -20,13 +20,8 @@ namespace UnityEngine
 
         public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set => mats = With(0, value); }
         public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
-        // Reading `material(s)` first replaces the shared material(s) by this renderer's own copy, as Unity does.
+        // Reading `material` first replaces the shared material(s) by this renderer's own copy, as Unity does.
         public Material material { get { Own(0); return sharedMaterial; } set => sharedMaterial = value; }
-        public Material[] materials
-        {
-            get { for (int i = 0; i < mats.Length; i++) Own(i); return sharedMaterials; }
-            set => sharedMaterials = value;
-        }
 
         void Own(int i)
         {
@@ -64,16 +59,11 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] points = { Vector3.zero, Vector3.forward };
-        public bool useWorldSpace = true;
         public float startWidth { get; private set; } = 1f;
         public float endWidth { get; private set; } = 1f;
-        public Color startColor { get; private set; } = Color.white;
-        public Color endColor { get; private set; } = Color.white;
 
-        public void SetVertexCount(int count) => Array.Resize(ref points, count);
         public void SetPosition(int index, Vector3 position) => points[index] = position;
         public Vector3 GetPosition(int index) => points[index];
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 }

@@ -17,6 +17,5 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 }
