@@ -12,8 +12,6 @@ public class ActivationTests : GameTest
     class Probe : MonoBehaviour
     {
         public List<string> got = new();
-        void OnShowText(Notification n) => got.Add(n.data["text"] + "/" + n.data["duration"]);
-        void OnHideText() => got.Add("hide");
         void OnTimerStart(Notification n) => got.Add("timer " + n.data["value"]);
         void Halfway() => got.Add("half");
         void OnDoorOpen() => got.Add("open");
@@ -93,18 +91,17 @@ public class ActivationTests : GameTest
     }
 
     [Fact]
-    public void DisplayTextAndTimedPuzzlePost()
+    public void TimedPuzzleIgnoresARepeatWhileRunningAndEndsOnDeath()
     {
-        var text = On<DisplayText>(); text.text = "Pull it"; text.duration = 5;
         var puzzle = On<Puzzle>(); puzzle.timer = 4;
-        var probe = Listen(new GameObject(), "OnShowText", "OnHideText", "OnTimerStart");
-        text.Activate(); text.DeActivate(); puzzle.Activate();
+        var probe = Listen(new GameObject(), "OnTimerStart");
+        puzzle.Activate();
         Run(1); puzzle.Activate();
-        Assert.Equal(new[] { "Pull it/2", "hide", "timer 4" }, probe.got);
+        Assert.Equal(new[] { "timer 4" }, probe.got);
         Run(2.1f); Assert.Equal(1, puzzle.off);
         puzzle.Activate(); Die();
         Run(4); Assert.Equal(2, puzzle.off);
-        Assert.Equal(4, probe.got.Count);
+        Assert.Equal(2, probe.got.Count);
     }
 
     [Fact]

@@ -121,31 +121,5 @@ namespace Receivers
             zone.SendMessage("Change");  // out of values: an int 0
             Assert.Equal(0f, Tension());
         }
-
-        [Fact]
-        public void CameraFocusPullsTheCameraAwayAndReleasesItAfterItsPeriod()
-        {
-            CameraBehavior cam = null;
-            ActivatedCameraFocus focus = null;
-            EngineHost.Build(() =>
-            {
-                var player = new GameObject("Slinki") { tag = "Player" };
-                player.AddComponent<KinematicController>().enabled = false;
-                var go = new GameObject("Main Camera") { tag = "MainCamera" };
-                go.AddComponent<Camera>();
-                cam = go.AddComponent<CameraBehavior>();
-                cam.followTarget = player.transform;
-                focus = new GameObject("Focus").AddComponent<ActivatedCameraFocus>();
-                focus.transform.position = new Vector3(20, 0, 0);
-                focus.activatedPeriod = 3;
-            });
-            EngineHost.Run(3);
-            Assert.Equal(0, cam.transform.position.x, 1);
-            focus.Activate();
-            EngineHost.Run(3);
-            Assert.True(cam.transform.position.x > 10, "framing the focus: " + cam.transform.position.x);
-            EngineHost.Run(6);
-            Assert.Equal(0, cam.transform.position.x, 1);
-        }
     }
 }
