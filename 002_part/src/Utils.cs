@@ -27,8 +27,6 @@ public static class Utils {
 	/// The root of the transform's hierarchy (the transform itself if it has no parent).
 	/// </summary>
 	public static Transform GetUpmostParent(Transform t) {
-		while (t.parent != null)
-			t = t.parent;
-		return t;
+		return t.root;
 	}
 }
