@@ -13,6 +13,8 @@ public class Arm : MonoBehaviour {
 
     private Controls controls;
     private bool wasHeld;
+    // Only a press that began with the boomerang in hand throws on its release.
+    private bool pressedInHand;
 
     public bool isStuck { get { return Boomerang.isStuck; } }
     public Vector3? stuckDir { get { return Boomerang.stuckDir; } }
@@ -39,9 +41,11 @@ public class Arm : MonoBehaviour {
 
     void Update() {
         bool held = controls.chargeHeld;
-        if (held && !wasHeld && !Boomerang.inHand)
+        if (held && !wasHeld)
+            pressedInHand = Boomerang.inHand;
+        if (held && !wasHeld && !pressedInHand)
             ReturnBoomerang();
-        else if (!held && wasHeld && Boomerang.inHand && cursor)
+        else if (!held && wasHeld && pressedInHand && Boomerang.inHand && cursor)
             Throw();
         wasHeld = held;
     }

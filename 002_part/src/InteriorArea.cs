@@ -36,6 +36,7 @@ public class InteriorArea : MonoBehaviour {
 	/// a respawn.
 	/// </summary>
 	void OnSlinkiDeath() {
+		StopAllCoroutines();
 		if(Sun != null) Sun.light.intensity = OriginalSunIntensity;
 		if(insideAreas.Count > 0) insideAreas.Clear();
 	}
@@ -50,9 +51,9 @@ public class InteriorArea : MonoBehaviour {
 			Sun = GameObject.Find("Sun");
 			OriginalSunIntensity = Sun.light.intensity;
 		}
-		// Light only fades back once no area still holds the player.
+		// This area's fade stops; light only fades back once no area still holds the player.
+		StopAllCoroutines();
 		if(insideAreas.Count == 0) {
-			StopAllCoroutines();
 			StartCoroutine(FadeInSun());
 		}
 	}

@@ -35,15 +35,17 @@ public class LivesCounter : MonoBehaviour {
         newDigit = ourVal[ourVal.Length - 1 - digitNumber];
         // The label holds a single character, the digit currently shown.
         if (lbl[0] != newDigit) {
-            // A running flip reads newDigit only after turnDown ends, so it picks up later changes
-            // itself.
+            // A running flip reads newDigit only after turnDown ends, so it picks up changes made
+            // during turnDown itself; one made during turnUp is written here.
             if (!updatingDigit) {
                 StopCoroutine("ChangeLives");
                 StartCoroutine("ChangeLives");
             }
             else {
-                if (turnUp.IsPlaying)
+                if (turnUp.IsPlaying) {
+                    GetComponent<dfLabel>().Text = newDigit.ToString();
                     turnUp.Play();
+                }
             }
         }
 

@@ -303,10 +303,8 @@ public class OwlController : EnemyControllerBase {
 
     private void SpawnEnemies(int limit, EnemyControllerBase[] enemyArray, Spawner[] spawnArray) {
         for (int i = 0; i < limit; i++) {
-            // Casting truncates and Length - 1 is never reached, so the last enemy type and last
-            // spawner are never picked; with one entry, index 0 is always used.
-            int eneIndex = (int) (Random.value * (enemyArray.Length - 1));
-            int spaIndex = (int) (Random.value * (spawnArray.Length - 1));
+            int eneIndex = Random.Range(0, enemyArray.Length);
+            int spaIndex = Random.Range(0, spawnArray.Length);
             spawnArray[spaIndex].spawnObject = enemyArray[eneIndex];
             spawnArray[spaIndex].Activate(null);
         }

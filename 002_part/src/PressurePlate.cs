@@ -53,7 +53,7 @@ public class PressurePlate : MonoBehaviour {
 	}
 	IEnumerator GoUp(){
 		while (!pressure && affectedTransform.position.y < maxY) {
-			float posFactor = (affectedTransform.localPosition.y - minY)/(maxY - minY);
+			float posFactor = (affectedTransform.position.y - minY)/(maxY - minY);
 			ScreenEffect(posFactor);
 			// Rises four times faster than it sinks.
 			affectedTransform.position = new Vector3(affectedTransform.position.x, Mathf.Min(affectedTransform.position.y + sinkSpeed * 4 * Time.deltaTime, maxY), affectedTransform.position.z);

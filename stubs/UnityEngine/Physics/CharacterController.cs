@@ -8,7 +8,7 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public Vector3 center;
-        public float height = 2f, radius = 0.5f, slopeLimit = 45f;
+        public float height = 2f, radius = 0.5f, slopeLimit = 45f, stepOffset = 0.3f;
         public CollisionFlags collisionFlags { get; private set; }
         public bool isGrounded => (collisionFlags & CollisionFlags.Below) != 0;
 
@@ -20,13 +20,14 @@ namespace UnityEngine
         }
 
         // Sweeps the box up first, then x and z, then down (as Unity splits a move), stopping at solid colliders
-        // outside this object's own hierarchy; then reports each blocking collider through OnControllerColliderHit.
+        // outside this object's own hierarchy and climbing ledges up to stepOffset high; then reports each blocking
+        // collider through OnControllerColliderHit.
         public CollisionFlags Move(Vector3 motion)
         {
             collisionFlags = CollisionFlags.None;
             if (!Live) return collisionFlags;
             var hits = new List<Physics.Contact>();
-            Vector3 moved = Physics.Sweep(transform, bounds, motion, hits);
+            Vector3 moved = Physics.Sweep(transform, bounds, motion, hits, stepOffset);
             transform.position += moved;
             foreach (var h in hits)
                 collisionFlags |= h.normal.y > 0f ? CollisionFlags.Below : h.normal.y < 0f ? CollisionFlags.Above : CollisionFlags.Sides;

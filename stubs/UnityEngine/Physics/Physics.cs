@@ -65,7 +65,9 @@ namespace UnityEngine
         // Moves box by motion one axis at a time (up first, then x and z, down last) against the solid colliders
         // outside self's hierarchy; returns the displacement made and adds a contact per blocked axis.
         // A solid whose near face is past the box's middle is left alone; one short of it pushes the box back out.
-        internal static Vector3 Sweep(Transform self, Bounds box, Vector3 motion, List<Contact> hits)
+        // Moving down, a ledge whose top is no more than step above the box's bottom doesn't block x or z: the down
+        // pass lifts the box onto it.
+        internal static Vector3 Sweep(Transform self, Bounds box, Vector3 motion, List<Contact> hits, float step = 0f)
         {
             var solids = new List<(Collider c, Vector3 lo, Vector3 hi)>();
             foreach (var c in Object.FindObjectsOfType<Collider>())
@@ -84,6 +86,7 @@ namespace UnityEngine
                     for (int k = 0; k < 3; k++)
                         if (k != a && !(slo[k] < hi[k] - Eps && shi[k] > lo[k] + Eps)) across = false;
                     if (!across || (sgn > 0f ? slo[a] < mid : shi[a] > mid)) continue;
+                    if (a != 1 && motion.y < 0f && shi.y <= lo.y + step) continue;
                     float dist = sgn > 0f ? slo[a] - hi[a] : lo[a] - shi[a];
                     if (dist < best || hit < 0 && dist <= best) { best = dist; hit = i; }
                 }
