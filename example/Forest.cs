@@ -107,7 +107,11 @@ public static class Forest
         var body = Child(root, "Body", Vector3.zero);
         Child(root, "Camera Focus Point", new Vector3(0, 1, 0));
         var arm = Child(root, "Arm", new Vector3(0, 0.5f, 0));
-        Child(arm, "Boomerang", Vector3.zero).AddComponent<Boomerang>();
+        var boomerang = Child(arm, "Boomerang", Vector3.zero);
+        boomerang.AddComponent<Boomerang>();
+        // Its DamageBox hurts what it hits; the collider every DamageBox has stays off.
+        boomerang.AddComponent<BoxCollider>().enabled = false;
+        boomerang.AddComponent<DamageBox>().damage = DamageData.DamageType.Simple;
         var hitBox = Child(root, "HitBox", Vector3.zero);
         var ledge = Child(root, "Ledge", new Vector3(0, -0.9f, 0.6f));
         body.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));

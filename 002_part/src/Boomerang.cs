@@ -3,7 +3,10 @@ using UnityEngine;
 /// <summary>
 /// The boomerang in the Arm's hand. Thrown, it flies to its target and back unless it hits a surface first:
 /// then it sticks there (parented to what it hit, stuckDir the surface's outward normal), or, on a
-/// PullableObject, hooks on, pulls it off and comes back.
+/// PullableObject, hooks on, pulls it off and comes back. What has a HealthSystem it never sticks in: hitting
+/// such an object it deals its own DamageBox's damage through the object's first HitBox whose collider is on,
+/// and comes back; any other collider under a HealthSystem (a shield) only turns it back. Its own collider,
+/// which the DamageBox needs, is kept off: it meets no HitBox by overlap.
 /// </summary>
 public class Boomerang : MonoBehaviour {
 
@@ -14,6 +17,7 @@ public class Boomerang : MonoBehaviour {
     private Transform hand;
     private Vector3 target;
     private bool zipping;
+    private DamageBox damageBox;
 
     public bool isStuck { get { return flight == Flight.Stuck; } }
     public bool inHand { get { return flight == Flight.Hand; } }
@@ -22,6 +26,7 @@ public class Boomerang : MonoBehaviour {
 
     void Awake() {
         hand = transform.parent;
+        damageBox = GetComponent<DamageBox>();
     }
 
     // Leaves the hand toward target (the Arm keeps it within the cursor's reach).
@@ -64,7 +69,8 @@ public class Boomerang : MonoBehaviour {
 
         Vector3 to = target - transform.position;
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, to, out hit, Mathf.Min(step, to.magnitude))) {
+        // Its own player is no obstacle.
+        if (Physics.Raycast(transform.position, to, out hit, Mathf.Min(step, to.magnitude)) && !hit.transform.IsChildOf(hand.root)) {
             Hit(hit);
             return;
         }
@@ -79,8 +85,18 @@ public class Boomerang : MonoBehaviour {
             pullable.AttachBoomerang(this);
             pullable.PullOff();
         }
-        // Creatures (their CharacterController) are no surface to stick in, and may be destroyed with it.
-        if (pullable || hit.collider is CharacterController) {
+        var health = hit.collider.GetComponent<HealthSystem>();
+        if (health) {
+            foreach (var hitBox in health.GetComponentsInChildren<HitBox>()) {
+                if (hitBox.collider.enabled) {
+                    hitBox.DealDamage(damageBox);
+                    break;
+                }
+            }
+        }
+        // Creatures (their CharacterController) and what has health are no surface to stick in, and may be
+        // destroyed with it.
+        if (pullable || hit.collider is CharacterController || hit.collider.GetComponentInParent<HealthSystem>()) {
             Return();
             return;
         }

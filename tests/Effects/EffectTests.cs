@@ -111,8 +111,9 @@ public class EffectTests : GameTest
         Assert.Equal(0.5f, sun.intensity, 3);
         Go(9, 1.1f);
         Assert.Equal(1, sun.intensity, 3);
-        Go(0, 1.1f);
-        NotificationCentre.PostNotification(null, StaticGlobals.SlinkiDeathEvent);
+        Go(0, 0.5f);
+        NotificationCentre.PostNotification(null, StaticGlobals.SlinkiDeathEvent);  // during the dim
+        Run(1);
         Assert.Equal(1, sun.intensity, 3);
     }
 

@@ -21,8 +21,13 @@ namespace Level
         [Fact]
         public void DeathTakesALifeRemovesTheBodyAndRespawnsAnEnabledPlayer()
         {
-            dfLabel digit = null;
-            new LevelKit(more: () => digit = Digit(Gui<dfLabel, LivesCounter>()));
+            dfLabel digit = null, health = null;
+            new LevelKit(more: () =>
+            {
+                digit = Digit(Gui<dfLabel, LivesCounter>());
+                var counter = Gui<dfLabel, HealthCounter>();
+                health = counter.label = counter.GetComponent<dfLabel>();
+            });
             EngineHost.Run(2);
             var first = Slinki;
             Assert.Equal("3", digit.Text);
@@ -37,6 +42,13 @@ namespace Level
             EngineHost.Run(2);
             Assert.True(Slinki.GetComponent<Controls>().enabled);
             Assert.Equal(0, Slinki.transform.position.x, 1);
+            Assert.Equal("3/3", health.Text);
+
+            Touch<ItemLife>();  // a second change within the first one's flip
+            EngineHost.Run(0.1f);
+            Touch<ItemLife>();
+            EngineHost.Run(0.5f);
+            Assert.Equal("4", digit.Text);
         }
 
         [Fact]

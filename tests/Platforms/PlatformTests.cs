@@ -89,7 +89,8 @@ public class PlatformTests : GameTest
         PersistantDataManager.SetGameSession(new GameSession { slot = 1, cummulativeScore = 500 });
         var go = new GameObject("Plate");
         go.AddComponent<BoxCollider>().isTrigger = true;
-        var top = new GameObject("Top").transform; top.position = new Vector3(0, 0.5f, 0);
+        var top = new GameObject("Top").transform; top.parent = new GameObject("Rig").transform;  // not at y 0
+        top.parent.position = new Vector3(0, 0.25f, 0); top.position = new Vector3(0, 0.5f, 0);
         var tv = new GameObject("TV").AddComponent<MeshRenderer>(); tv.sharedMaterial = new Material(Shader.Find("Screen"));
         var tint = tv.gameObject.AddComponent<SlotTV>().tintScreen = new GameObject("Tint");
         var plate = go.AddComponent<PressurePlate>();

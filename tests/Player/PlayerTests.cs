@@ -100,6 +100,15 @@ namespace Player
             EngineHost.Run(2);
             Assert.True(kin.isGrounded);
             Assert.True(player.transform.position.x < 4);
+
+            Press("Fire1");  // stuck again; holding Fire1 cancels the zip, whose catch the release doesn't throw
+            for (int i = 0; i < 30 && !arm.isStuck; i++) EngineHost.Step();
+            EngineHost.Run(0.06f);
+            Input.SetButton("Fire1", true);
+            EngineHost.Run(0.1f);
+            Input.SetButton("Fire1", false);
+            EngineHost.Run(0.3f);
+            Assert.True(arm.Boomerang.inHand);
         }
 
         [Fact]
@@ -152,6 +161,57 @@ namespace Player
             Assert.True(door.activeSelf);
             Assert.False(lever.GetComponent<PullableObject>().enabled);
             Assert.True(arm.Boomerang.inHand && !arm.isStuck);
+        }
+
+        // A body on the floor at x with a HealthSystem of hp and a trigger HitBox child.
+        static GameObject Mortal(float x, int hp)
+        {
+            var go = PlayerPrefab.Box(new Vector3(x, 1, 0), new Vector3(1, 2, 0));
+            var hitBox = new GameObject("HitBox");
+            hitBox.transform.SetParent(go.transform, false);
+            hitBox.AddComponent<BoxCollider>().isTrigger = true;
+            hitBox.AddComponent<HitBox>();
+            var health = go.AddComponent<HealthSystem>();
+            health.maxHp = hp; health.mesh = go.AddComponent<MeshRenderer>();
+            health.mesh.sharedMaterial = new Material(Shader.Find("Diffuse"));
+            return go;
+        }
+
+        [Fact]
+        public void TheBoomerangHurtsWhatHasHealthThroughItsHitBoxAndComesBack()
+        {
+            GameObject enemy = null, crate = null, shield = null;
+            var kit = new LevelKit(more: () =>
+            {
+                (enemy = Mortal(5, 1)).AddComponent<AddScoreOnDeath>().pointsToAdd = "200";
+                (crate = Mortal(-5, 2)).AddComponent<Box>();
+                shield = PlayerPrefab.Box(new Vector3(-4, 1, 0), new Vector3(0.5f, 2, 0));
+                shield.transform.parent = crate.transform;
+            });
+            PlayerPrefab.Cursor();
+            EngineHost.Run(2);
+            var arm = LevelKit.Slinki.GetComponentInChildren<Arm>();
+            void Throw(float x)
+            {
+                PlayerPrefab.Aim(new Vector3(x, 1.5f, Z));
+                Press("Fire1");
+                EngineHost.Run(1);
+                Assert.True(arm.Boomerang.inHand);
+            }
+            Throw(5);
+            Assert.True(enemy.GetComponentInChildren<HitBox>().collider.enabled == false, "died");
+            Assert.Equal(200, kit.Info.CurrentScore);
+            Throw(-5);  // the crate's shield turns it back
+            Assert.Equal(2, crate.GetComponent<HealthSystem>().currentHp);
+            shield.collider.enabled = false;
+            Throw(-5);
+            EngineHost.Run(1);
+            Throw(-5);
+            Assert.True(crate == null);
+
+            LevelKit.Hit(DamageData.DamageType.InstantDeath);
+            EngineHost.Run(3.5f);
+            Assert.True(arm == null && LevelKit.Slinki.GetComponent<Controls>().enabled);
         }
 
         [Fact]

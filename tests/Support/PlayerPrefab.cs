@@ -6,7 +6,7 @@ public static class PlayerPrefab
 {
     // Root "Slinki" (tag Player, facing +x): CharacterController 2 high, KinematicController, HealthSystem (3 hp,
     // flashing the Body renderer), Animator, PlayerController, Controls; children Body, HitBox (trigger), Ledge
-    // (ledge detector) and Arm (0.5 up) holding the Boomerang.
+    // (ledge detector) and Arm (0.5 up) holding the Boomerang (with its DamageBox).
     public static GameObject Make()
     {
         var root = EngineHost.NewPrefab("Slinki");
@@ -23,6 +23,8 @@ public static class PlayerPrefab
         hit.isTrigger = true; hit.size = new Vector3(0.8f, 1.6f, 0.8f);
         hitBox.AddComponent<HitBox>();
         boomerang.AddComponent<Boomerang>();
+        boomerang.AddComponent<BoxCollider>().enabled = false;  // the collider of its DamageBox, kept off
+        boomerang.AddComponent<DamageBox>().damage = DamageData.DamageType.Simple;
         arm.AddComponent<Arm>();
         root.AddComponent<CharacterController>();
         var kin = root.AddComponent<KinematicController>();
