@@ -70,7 +70,8 @@ public class Boomerang : MonoBehaviour {
         Vector3 to = target - transform.position;
         RaycastHit hit;
         // Its own player is no obstacle.
-        if (Physics.Raycast(transform.position, to, out hit, Mathf.Min(step, to.magnitude)) && !hit.transform.IsChildOf(hand.root)) {
+        if (Physics.Raycast(transform.position, to, out hit, Mathf.Min(step, to.magnitude))
+            && !hit.transform.IsChildOf(hand.root)) {
             Hit(hit);
             return;
         }
