@@ -41,10 +41,11 @@ public class Arm : MonoBehaviour {
 
     void Update() {
         bool held = controls.chargeHeld;
-        if (held && !wasHeld)
+        if (held && !wasHeld) {
             pressedInHand = Boomerang.inHand;
-        if (held && !wasHeld && !pressedInHand)
-            ReturnBoomerang();
+            if (!pressedInHand)
+                ReturnBoomerang();
+        }
         else if (!held && wasHeld && pressedInHand && Boomerang.inHand && cursor)
             Throw();
         wasHeld = held;

@@ -86,8 +86,9 @@ public class Boomerang : MonoBehaviour {
             pullable.AttachBoomerang(this);
             pullable.PullOff();
         }
-        var health = hit.collider.GetComponent<HealthSystem>();
-        if (health) {
+        // The HealthSystem of what it hit, on the collider's own object or above it (then a shield: no damage).
+        var health = hit.collider.GetComponentInParent<HealthSystem>();
+        if (health && health.gameObject == hit.collider.gameObject) {
             foreach (var hitBox in health.GetComponentsInChildren<HitBox>()) {
                 if (hitBox.collider.enabled) {
                     hitBox.DealDamage(damageBox);
@@ -97,7 +98,7 @@ public class Boomerang : MonoBehaviour {
         }
         // Creatures (their CharacterController) and what has health are no surface to stick in, and may be
         // destroyed with it.
-        if (pullable || hit.collider is CharacterController || hit.collider.GetComponentInParent<HealthSystem>()) {
+        if (pullable || hit.collider is CharacterController || health) {
             Return();
             return;
         }
