@@ -6,10 +6,15 @@ public class BrokenDespawnTeleportAnimation : MonoBehaviour
 	public Animator[] teleporters;
 	private float maximumSphereSize = 2.8f;
 	/// <summary>
-	/// Every entering collider starts its own run of the sequence.
+	/// Only the player starts the sequence, once: the trigger switches off behind it.
 	/// </summary>
 	private void OnTriggerEnter(Collider hit)
 	{
+		if (hit.transform.root.gameObject != StaticGlobals.Slinki)
+		{
+			return;
+		}
+		base.collider.enabled = false;
 		base.StartCoroutine(this.Despawn());
 	}
 	private IEnumerator Despawn()

@@ -140,7 +140,7 @@ public class CameraBehavior : MonoBehaviour
 		{
 			this.extraFocusPos = this.GetPositionForFraming(0.5f, 0.5f, this.extraFocus.position);
 			// The weight blends between framing the player and centring the extra focus.
-			this.destinationPosition = Vector3.Slerp(this.focusPoint, this.extraFocusPos, this.extraFocusWeight);
+			this.destinationPosition = Vector3.Lerp(this.focusPoint, this.extraFocusPos, this.extraFocusWeight);
 		}
 		else
 		{

@@ -29,6 +29,14 @@ public class Flickerer : MonoBehaviour {
 		StartCoroutine (Flicker ());
 	}
 
+	// A flick cut short puts its colour and glow back (the glow stays off once Die hid the lamp),
+	// and the loop ends with the component.
+	void OnDisable () {
+		StopAllCoroutines ();
+		renderer.material.color = initialColor;
+		glow.enabled = renderer.enabled;
+	}
+
 	IEnumerator Flicker() {
 		while (true) {
 			yield return new WaitForSeconds(Random.Range(minSecondsBetweenFlickers, maxSecondsBetweenFlickers));

@@ -79,6 +79,7 @@ public class HoveringScore : MonoBehaviour {
         }
 
         label.IsVisible = false;
+        Destroy(positioningObject);
         Destroy(this.gameObject);
         yield return null;
     }

@@ -27,7 +27,8 @@ public class InteriorArea : MonoBehaviour {
 		}
 
 		insideAreas.Add(this);
-		StopAllCoroutines();
+		// Every area's fade stops, so one left just before cannot keep lighting the sun.
+		foreach(InteriorArea area in FindObjectsOfType<InteriorArea>()) area.StopAllCoroutines();
 		StartCoroutine(FadeOutSun());
 	}
 

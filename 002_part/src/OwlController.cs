@@ -536,12 +536,13 @@ public class OwlController : EnemyControllerBase {
 	/// <param name="speed">Speed at which owl should rotate (scales value more or less linearly)</param>
 	/// <returns>It's a coroutine! Nuff said</returns>
 	private IEnumerator FaceVector(Vector3 vec, float speed) {
-        // The dot product reaches 1 only when the facing matches exactly; vec must be normalised
-        // or the loop may never end.
-        while (Vector3.Dot(transform.forward, vec) < 1) {
+        // Ends within a degree and then snaps, as rounding can keep the dot product just under 1;
+        // vec must be normalised or the loop may never end.
+        while (Vector3.Dot(transform.forward, vec) < 0.9999f) {
             transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(vec), speed * Time.deltaTime);
             yield return null;
         }
+        transform.rotation = Quaternion.LookRotation(vec);
 	}
 	
 	private IEnumerator ReachDestination(Vector3 destination, float speed) {
@@ -651,8 +652,10 @@ public class OwlController : EnemyControllerBase {
             damageBall.SetActive(false);
             animator.SetBool("spread", false);
             animator.SetTrigger("phase");
-            // Stops the running attack coroutines, then restarts Action in Intro2.
+            // Stops the running attack coroutines and the colour fade with them, restarts the fade,
+            // then restarts Action in Intro2.
             StopAllCoroutines();
+            StartCoroutine(ChangeColorAnimated(damageGradient.Evaluate(1 - (float)(1 + health.currentHp) / health.maxHp), damageGradient.Evaluate(normal), 0.6f));
             stateFunc = Intro2;
             patrolling = false;
             StartCoroutine(Action());

@@ -228,6 +228,7 @@ public class PlayerController : MonoBehaviour
                 jumpIndex = (jumpIndex + 1) % 3;
                 kinController.verticalSpeed = kinController.jump;
                 sustainJump = true;
+                ignoreJumpStay = true;
                 time = Time.time;
           }
 	

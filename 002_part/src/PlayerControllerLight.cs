@@ -109,6 +109,7 @@ public class PlayerControllerLight : MonoBehaviour
                 animator.SetInteger("jumpindex", jumpIndex);
                 jumpIndex = (jumpIndex + 1) % 3;
                 sustainJump = true;
+                ignoreJumpStay = true;
                 time = Time.time;
           }
 	

@@ -243,9 +243,10 @@ public class SanicHodgeController : EnemyControllerBase
     void Die()
     {
 
-        // Only when dying as a ball is the normal mesh restored and the trail stopped.
+        // Only when dying as a ball is the normal mesh restored and the trail and roll sound stopped.
         if (ball.GetComponentInChildren<Renderer>().enabled)
         {
+            roll.Stop();
             normalRenderer.enabled = true;
             foreach (ParticleSystem system in ballTrail.GetComponentsInChildren<ParticleSystem>())
             {

@@ -22,6 +22,11 @@ public class TemporaryEffect : MonoBehaviour
 	private IEnumerator DisableWait()
 	{
 		yield return new WaitForSeconds(timeEnabled);
+		// The colours before the fade, put back on a hidden effect so it shows again when re-enabled.
+		Renderer[] rends = GetComponentsInChildren<Renderer>();
+		Color[] colours = new Color[fadeRenderers ? rends.Length : 0];
+		for(int i = 0; i < colours.Length; i++)
+			colours[i] = rends[i].material.color;
 
 		if(waitForParticlesBeforeDestruction)
 		{
@@ -33,7 +38,11 @@ public class TemporaryEffect : MonoBehaviour
 		}
 
 		if(!destroy)
+		{
+			for(int i = 0; i < colours.Length; i++)
+				rends[i].material.color = colours[i];
 			gameObject.SetActive(false);
+		}
 		else
 			Destroy(gameObject);
 	}

@@ -29,7 +29,8 @@ public class ThunderGenerator : MonoBehaviour
 	private Mesh thunderMesh;
 
 	void OnEnable() {
-		thunderMesh = new Mesh();
+		// One mesh serves every enable, as BoltGen clears it for each bolt.
+		if (!thunderMesh) thunderMesh = new Mesh();
 		// Stopped by name first so re-enabling never leaves two loops running. Only coroutines
 		// started by name can be stopped this way.
 		StopCoroutine ("BoltGen");
@@ -205,8 +206,8 @@ public class ThunderGenerator : MonoBehaviour
 	}
 	
 	void Update() {
-		// The mesh exists only after OnEnable.
-		if (!thunderMesh) return;
+		// The mesh exists only after OnEnable, and there is nowhere to draw before startPoint is set.
+		if (!thunderMesh || !startPoint) return;
 
 		var pb = new MaterialPropertyBlock();
 		int _BrightnessModifierID = Shader.PropertyToID("_BrightnessModifier");

@@ -35,8 +35,8 @@ public class UndissolveOnActivate : IActivated {
 	
 	public override void Activate (GameObject activator = null) {
 		Utils.PlayOneShotSound (soundFX, transform.position);
-		// The running fade is stopped so two fades never write _SliceAmount at once.
-		if (previous != null) StopCoroutine (previous);
+		// The running fade and its inner routine stop, so two fades never write _SliceAmount at once.
+		StopAllCoroutines ();
 		if(undissolveFirst) {
 			previous = UnDissolve ();
 		} else {
@@ -47,7 +47,7 @@ public class UndissolveOnActivate : IActivated {
 	
 	public override void DeActivate(GameObject deActivator = null) {
 		Utils.PlayOneShotSound (soundFX, transform.position);
-		if (previous != null) StopCoroutine (previous);
+		StopAllCoroutines ();
 		if (undissolveFirst) {
 			previous = Dissolve ();
 		} else {

@@ -4,14 +4,17 @@ public class Vibrate : MonoBehaviour
 {
     public float shakeIntensity = 1;
     public float shakeFrequency = 32;
+    private float lastOffset;
 
     public void Update()
     {
         Vector3 tmp = transform.position;
         Vector3 pos = tmp;
-        // The sine offset is added to the current position each frame without removing the last
-        // one, so the object drifts with the running sum of the wave.
-        pos.y += (Mathf.Sin(Time.timeSinceLevelLoad * shakeFrequency) * shakeIntensity);
+        // Last frame's offset is taken back as the new one is added, so the object shakes around
+        // where it would otherwise be.
+        float offset = Mathf.Sin(Time.timeSinceLevelLoad * shakeFrequency) * shakeIntensity;
+        pos.y += offset - lastOffset;
+        lastOffset = offset;
         transform.position = pos;
     }
 }

@@ -140,6 +140,8 @@ public class ActivationTests : GameTest
         Run(0.35f); Assert.True(c.enabled && r.material.shader == plain);
         fade.DeActivate();
         Run(0.6f); Assert.False(r.enabled || c.enabled);
+        fade.Activate(); Run(0.25f);
+        fade.DeActivate(); Run(0.3f); Assert.False(c.enabled);  // the halted reveal doesn't switch it on
     }
 
     [Fact]

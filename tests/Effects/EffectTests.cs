@@ -53,11 +53,15 @@ public class EffectTests : GameTest
     [Fact]
     public void TemporaryEffectStopsItsParticlesFadesAndGoes()
     {
-        TemporaryEffect t = null;
+        TemporaryEffect t = null, kept = null;
         Build(() =>
         {
-            t = On<TemporaryEffect>("Puff"); Add<ParticleSystem>(t); Lit(t);
-            t.waitForParticlesBeforeDestruction = t.fadeRenderers = t.destroy = true; t.timeEnabled = t.particleWait = 1;
+            foreach (var e in new[] { t = On<TemporaryEffect>("Puff"), kept = On<TemporaryEffect>("Glow") })
+            {
+                Add<ParticleSystem>(e); Lit(e);
+                e.waitForParticlesBeforeDestruction = e.fadeRenderers = true; e.timeEnabled = e.particleWait = 1;
+            }
+            t.destroy = true;
         });
         var ps = t.GetComponent<ParticleSystem>(); var r = t.renderer;
         Run(0.9f);
@@ -66,6 +70,7 @@ public class EffectTests : GameTest
         Assert.True(ps.isStopped && r.material.color.a < 1);
         Run(1);
         Assert.True(t == null);
+        Assert.Equal((false, 1f), (kept.gameObject.activeSelf, kept.renderer.material.color.a));  // shows again when reused
     }
 
     [Fact]
@@ -78,6 +83,7 @@ public class EffectTests : GameTest
         Step();
         Assert.Equal(Mathf.Sin(0.64f), v.transform.position.y, 4);
         Run(0.98f);
+        Assert.Equal(Mathf.Sin(Time.timeSinceLevelLoad * 32), v.transform.position.y, 3);  // around its base, no drift
         Assert.Equal(90, r.transform.eulerAngles.y, 1);
         var p = new ParticleSystem.Particle[1]; ps.GetParticles(p);
         Assert.Equal(5, p[0].position.x, 2);
@@ -104,10 +110,17 @@ public class EffectTests : GameTest
     public void InteriorAreaDimsTheSunUntilLeftOrDeath()
     {
         var sun = On<Light>("Sun");
-        Add<InteriorArea>(On<BoxCollider>("House")).GetComponent<BoxCollider>().isTrigger = true;
+        foreach (var x in new[] { 0f, 20f })
+        {
+            var house = On<BoxCollider>("House"); house.isTrigger = true; house.transform.position = new Vector3(x, 0, 0);
+            Add<InteriorArea>(house);
+        }
         var player = On<CharacterController>("Player").transform;
         void Go(float x, float s) { player.position = new Vector3(x, 0, 0); Run(s); }
         Go(0, 1.1f);
+        Assert.Equal(0.5f, sun.intensity, 3);
+        Go(9, 0.4f);
+        Go(20, 1.1f);  // into the next area while the sun still comes back
         Assert.Equal(0.5f, sun.intensity, 3);
         Go(9, 1.1f);
         Assert.Equal(1, sun.intensity, 3);

@@ -95,6 +95,12 @@ public class EnemyTests : GameTest
         Put(50);
         Run(5, h, "StateWander");
         Assert.True(h.normalRenderer.enabled && !Playing(h.roll) && !Anim(h).GetBool("surprise"));
+        Put(h.transform.position.x - 3);
+        Run(0.2f, h, "RollPrepState");
+        h.SendMessage("EndSurprise");
+        Run(0.2f, h, "StateRoll");
+        h.SendMessage("Die");
+        Assert.False(Playing(h.roll));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static LevelKit;
@@ -15,8 +16,9 @@ namespace Level
             EngineHost.Run(2);
             Enemy("200").SendMessage("Die");
             Assert.Equal("200", Object.FindObjectOfType<HoveringScore>().GetComponent<dfLabel>().Text);
-            EngineHost.Run(1);
+            EngineHost.Run(1.6f);
             Assert.Equal("200", score.GetComponent<dfLabel>().Text);
+            Assert.Null(GameObject.Find("Temporary score positioner"));
 
             Touch<ItemCollectable>(egg => egg.eggName = ItemCollectable.eggNames.eggNuno);
             Assert.Equal(1200, kit.Info.CurrentScore);
@@ -42,21 +44,35 @@ namespace Level
                 stats.TotalScoreLabel = new GameObject().AddComponent<dfLabel>();
                 stats.points = stats.gameObject.AddComponent<FMOD_StudioEventEmitter>();
             });
-            kit.Info.parTime = 10;
+            kit.Info.parTime = 40;
             EngineHost.Run(2);
             Enemy("200").SendMessage("Die");
             EngineHost.Run(2.5f);
             Assert.Equal("0:04", clock.GetComponent<dfLabel>().Text);
 
-            new GameObject("Teleporter").AddComponent<LevelEnd>().SendMessage("ProcessNextLevel");
-            EngineHost.Run(1.1f);
+            // The teleporter takes the player, not a crate that gets there first, and once for body and hit box.
+            var end = new GameObject("Teleporter");
+            end.transform.position = Slinki.transform.position + Vector3.right * 5;
+            end.AddComponent<BoxCollider>().isTrigger = true;
+            var tp = end.AddComponent<BrokenDespawnTeleportAnimation>();
+            (tp.inverterSphere = new GameObject("Sphere")).transform.SetParent(end.transform, false);
+            tp.teleporters = new Animator[0];
+            end.AddComponent<ParticleConverge>();
+            end.AddComponent<ActivatorWrapper>().activated = new List<IActivator.IActivatedParameterSet>();
+            end.AddComponent<LevelEnd>();
+            new GameObject("Crate").AddComponent<CharacterController>().transform.position = end.transform.position;
+            EngineHost.Run(0.1f);
+            Assert.True(Slinki.GetComponent<Controls>().enabled, "a crate is no player");
+            end.transform.position = Slinki.transform.position + Vector3.up * 0.95f;  // its sphere pulls the player nowhere
+            EngineHost.Run(32.6f);
+            Assert.Single(FMOD_StudioSystem.OneShots, s => s.path == "event:/Slinki/PC01_despawn");
             Assert.True(stats.GetComponent<dfControl>().IsVisible);
-            Assert.Equal("50", stats.TimeBonusLabel.Text);
+            Assert.Equal("40", stats.TimeBonusLabel.Text);
             var session = StaticGlobals.GetCurrentGameSession();
-            Assert.Equal(250, session.cummulativeScore);
+            Assert.Equal(240, session.cummulativeScore);
             Assert.Equal("forest2", session.currentLevel);
             EngineHost.Run(13.5f);
-            Assert.Equal("250", stats.TotalScoreLabel.Text);
+            Assert.Equal("240", stats.TotalScoreLabel.Text);
             Assert.Equal("forest2", Application.loadedLevelName);
         }
 

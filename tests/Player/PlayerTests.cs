@@ -31,6 +31,17 @@ namespace Player
             Input.SetButton("Jump", false);
             EngineHost.Run(1);
             Assert.True(kin.isGrounded);
+
+            // Held on, a jump that lands while its boost lasts doesn't repeat, nor on the menus' light player.
+            var light = PlayerPrefab.Spawn(10);
+            Object.DestroyImmediate(light.GetComponent<PlayerController>());
+            var pcl = light.AddComponent<PlayerControllerLight>();
+            pcl.ledgeDetector = light.transform.Find("Ledge");
+            pcl.ascendingMaxTime = player.GetComponent<PlayerController>().ascendingMaxTime = 5;
+            EngineHost.Run(0.5f);
+            Input.SetButton("Jump", true);
+            EngineHost.Run(4);
+            Assert.True(kin.isGrounded && light.GetComponent<KinematicController>().isGrounded);
         }
 
         [Fact]
