@@ -623,7 +623,8 @@ public class OwlController : EnemyControllerBase {
         // normal is the fraction of health lost; the start colour uses the health before this hit,
         // assuming one point per hit.
         float normal = 1f - (float) health.currentHp / health.maxHp;
-        StartCoroutine(ChangeColorAnimated(damageGradient.Evaluate(1 - (float)(1 + health.currentHp) / health.maxHp), damageGradient.Evaluate(normal), 0.6f));
+        Color from = damageGradient.Evaluate(1 - (float)(1 + health.currentHp) / health.maxHp), to = damageGradient.Evaluate(normal);
+        StartCoroutine(ChangeColorAnimated(from, to, 0.6f));
         // The weight shifts keep the sum at 1 in each band, so the roll in Phase1 stays
         // consistent.
         if (normal < 0.25f) {
@@ -655,7 +656,7 @@ public class OwlController : EnemyControllerBase {
             // Stops the running attack coroutines and the colour fade with them, restarts the fade,
             // then restarts Action in Intro2.
             StopAllCoroutines();
-            StartCoroutine(ChangeColorAnimated(damageGradient.Evaluate(1 - (float)(1 + health.currentHp) / health.maxHp), damageGradient.Evaluate(normal), 0.6f));
+            StartCoroutine(ChangeColorAnimated(from, to, 0.6f));
             stateFunc = Intro2;
             patrolling = false;
             StartCoroutine(Action());
