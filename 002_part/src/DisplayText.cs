@@ -3,12 +3,11 @@ using UnityEngine;
 public class DisplayText : IActivated
 {
     public string text;
-    public float duration;
+    public float duration = 2;
 
     public override void Activate(GameObject activator = null)
     {
-		// The duration field is ignored here, and every message is shown for 2.
-		StaticGlobals.DisplayMessage (text, 2);
+		StaticGlobals.DisplayMessage (text, duration);
     }
 
     public override void DeActivate(GameObject deActivator = null)
